@@ -1,6 +1,7 @@
 // Stand-in for the Heyzap ads SDK, which can't run here: only the members that the plug-in
-// calls. A fetch after Start makes an ad available; Show plays a viewer who watches the ad and
-// closes it. The listeners stay reachable so that a caller can play a viewer's click.
+// calls. Start begins with no ad loaded, and a fetch after it makes an ad available; Show plays
+// a viewer who watches the ad and closes it. The listeners stay reachable so that a caller can
+// play a viewer's click.
 using System;
 using UnityEngine;
 
@@ -14,6 +15,8 @@ namespace Heyzap
 		{
 			Debug.Log("HeyzapAds::Start() > " + publisherId + ", " + flags);
 			s_started = true;
+			HZInterstitialAd.s_ad.available = false;
+			HZIncentivizedAd.s_ad.available = false;
 		}
 	}
 
@@ -58,7 +61,7 @@ namespace Heyzap
 
 		public static AdDisplayListener listener;
 
-		private static HZAdUnit s_ad = new HZAdUnit(delegate(string state)
+		internal static HZAdUnit s_ad = new HZAdUnit(delegate(string state)
 		{
 			if(listener != null)
 				listener(state, "default");
@@ -91,7 +94,7 @@ namespace Heyzap
 
 		public static AdDisplayListener listener;
 
-		private static HZAdUnit s_ad = new HZAdUnit(delegate(string state)
+		internal static HZAdUnit s_ad = new HZAdUnit(delegate(string state)
 		{
 			if(listener != null)
 				listener(state, "default");
