@@ -2,7 +2,6 @@
 // calls. Start begins with no ad loaded, and a fetch after it makes an ad available; Show plays
 // a viewer who watches the ad and closes it. The listeners stay reachable so that a caller can
 // play a viewer's click.
-using System;
 using UnityEngine;
 
 namespace Heyzap
@@ -15,109 +14,77 @@ namespace Heyzap
 		{
 			Debug.Log("HeyzapAds::Start() > " + publisherId + ", " + flags);
 			s_started = true;
-			HZInterstitialAd.s_ad.available = false;
-			HZIncentivizedAd.s_ad.available = false;
+			HZInterstitialAd.s_available = false;
+			HZIncentivizedAd.s_available = false;
 		}
 	}
 
 	/// <summary>
-	/// One ad format's state: whether an ad is loaded, and what the SDK tells while it shows.
+	/// One ad format: its listener, whether an ad is loaded, and what the SDK tells while it shows.
 	/// </summary>
-	internal class HZAdUnit
+	public class HZAd<T> where T : HZAd<T>, new()
 	{
-		private Action<string> m_tell;
-		private string[] m_showStates;
-		public bool available;
+		public delegate void AdDisplayListener(string adState, string adTag);
 
-		public HZAdUnit(Action<string> tell, params string[] showStates)
+		public static AdDisplayListener listener;
+
+		internal static bool s_available;
+		private static string[] s_showStates = ((HZAd<T>)new T()).m_showStates;
+
+		private string[] m_showStates;
+
+		protected HZAd(params string[] showStates)
 		{
-			m_tell = tell;
 			m_showStates = showStates;
 		}
 
-		public void Fetch()
+		public static void SetDisplayListener(AdDisplayListener displayListener)
 		{
-			available = HeyzapAds.s_started;
-			m_tell(available ? "available" : "fetch_failed");
+			listener = displayListener;
 		}
 
-		public void Show()
+		public static void Fetch()
 		{
-			if(!available)
+			s_available = HeyzapAds.s_started;
+			Tell(s_available ? "available" : "fetch_failed");
+		}
+
+		public static bool IsAvailable()
+		{
+			return s_available;
+		}
+
+		public static void Show()
+		{
+			if(!s_available)
 			{
-				m_tell("failed");
+				Tell("failed");
 				return;
 			}
 
-			available = false;
-			foreach(string state in m_showStates)
-				m_tell(state);
+			s_available = false;
+			foreach(string state in s_showStates)
+				Tell(state);
 		}
-	}
 
-	public class HZInterstitialAd
-	{
-		public delegate void AdDisplayListener(string adState, string adTag);
-
-		public static AdDisplayListener listener;
-
-		internal static HZAdUnit s_ad = new HZAdUnit(delegate(string state)
+		private static void Tell(string state)
 		{
 			if(listener != null)
 				listener(state, "default");
-		}, "show", "hide");
-
-		public static void SetDisplayListener(AdDisplayListener displayListener)
-		{
-			listener = displayListener;
-		}
-
-		public static void Fetch()
-		{
-			s_ad.Fetch();
-		}
-
-		public static bool IsAvailable()
-		{
-			return s_ad.available;
-		}
-
-		public static void Show()
-		{
-			s_ad.Show();
 		}
 	}
 
-	public class HZIncentivizedAd
+	public class HZInterstitialAd : HZAd<HZInterstitialAd>
 	{
-		public delegate void AdDisplayListener(string adState, string adTag);
-
-		public static AdDisplayListener listener;
-
-		internal static HZAdUnit s_ad = new HZAdUnit(delegate(string state)
+		public HZInterstitialAd() : base("show", "hide")
 		{
-			if(listener != null)
-				listener(state, "default");
-		}, "show", "incentivized_result_complete", "hide");
-
-		public static void SetDisplayListener(AdDisplayListener displayListener)
-		{
-			listener = displayListener;
 		}
+	}
 
-		public static void Fetch()
+	public class HZIncentivizedAd : HZAd<HZIncentivizedAd>
+	{
+		public HZIncentivizedAd() : base("show", "incentivized_result_complete", "hide")
 		{
-			s_ad.Fetch();
-		}
-
-		public static bool IsAvailable()
-		{
-			return s_ad.available;
-		}
-
-		public static void Show()
-		{
-			s_ad.Show();
 		}
 	}
 }
