@@ -29,7 +29,7 @@ namespace Heyzap
 		public static AdDisplayListener listener;
 
 		internal static bool s_available;
-		private static string[] s_showStates = ((HZAd<T>)new T()).m_showStates;
+		private static string[] s_showStates = new T().m_showStates;
 
 		private string[] m_showStates;
 
